@@ -1,0 +1,53 @@
+using System;
+
+namespace L4NDash.Database
+{
+    
+	/// <summary>
+	/// Summary description for LoggerItem.
+	/// </summary>
+	public class LoggerItem
+	{
+		private string			mName;
+        private DateTime        mLastUsed;
+		
+		public LoggerItem()
+		{
+ 		}
+
+        public string Name
+            {
+            get
+                {
+                return mName;
+                }
+                
+            set{
+               mName = value;
+               }//End Set
+            }
+
+        public DateTime LastUsed
+            {
+            get
+                {
+                return mLastUsed;
+                }
+                
+            set{
+               mLastUsed = value;
+               }//End Set
+            }
+
+        public string LastUsedUsrFmt
+            {
+            get
+                {
+                return TelraLor.FNUtil.DateTime2UserFormat(mLastUsed);
+                }
+
+            }//End LastUsedUsrFmt
+          
+        }//End class
+    
+}

@@ -1,0 +1,7 @@
+using L4NDash.Data;
+
+namespace L4NDash
+{
+  public delegate void ShowErrorMessageHandeler(string Message);
+  public delegate void ShowDetailedViewHandler(int RowIdx);
+}
