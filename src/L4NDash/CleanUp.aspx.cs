@@ -16,7 +16,7 @@ namespace L4NDash
 		{
 			log.Debug("WebPage CleanUp: Page_Load");
 			L4NDash.L4NDashUtil.CheckLicense();
-			Help.HelpFile1 = "HelpCleanUp.Txt";
+			Help.HelpFile1 = "HelpCleanUp.txt";
 
 			if (!this.IsPostBack) 
 			{

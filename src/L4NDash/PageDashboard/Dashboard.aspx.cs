@@ -27,8 +27,8 @@ namespace L4NDash.PageDashboard
 			log.Debug("WebPage Dashboard: Page_Load");
 			L4NDash.L4NDashUtil.CheckLicense();
 
-			Help.HelpFile1 = "HelpDashboard.Txt";
-			Help.HelpFile2 = "HelpFilter.Txt";
+			Help.HelpFile1 = "HelpDashboard.txt";
+			Help.HelpFile2 = "HelpFilter.txt";
 
 			// If the user has clicked on any of the summary rows, we get som querystring parameters
 			// These parameters will be used to Get the specified rows later
@@ -86,7 +86,7 @@ namespace L4NDash.PageDashboard
 
 			// Try to get the summary items from the cache
 			SummaryItemCollection sumCol = null ;
-			string SumKey = "L4NSummaryTable" ;
+			string SumKey = "L4NSummaryTable" + sd.ConnectionString + sd.L4NTableName ;
 			if (sqlFilter != null) SumKey += sqlFilter ;
 			sumCol = (SummaryItemCollection) Cache.Get(SumKey) ;
 			if (sumCol == null) 
@@ -156,7 +156,7 @@ namespace L4NDash.PageDashboard
 			// CODEGEN: This call is required by the ASP.NET Web Form Designer.
 			//
 			InitializeComponent();
-			LogRows.ShowDetailedView += new L4NDash.PageDashboard.ShowDetailedViewHandler(this.ShowDetailedView);
+			LogRows.ShowDetailedView += new L4NDash.ShowDetailedViewHandler(this.ShowDetailedView);
             Filter.ShowErrorMessage += new ShowErrorMessageHandeler(this.ErrorMessage.SetErrorText);
 			base.OnInit(e);
 		}

@@ -32,7 +32,7 @@ namespace L4NDash.PageDashboard {
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::L4NDash.UcSummaryTable Summary;
+        protected global::L4NDash.PageDashboard.UcSummaryTable Summary;
         
         /// <summary>
         /// LogRows control.

@@ -283,7 +283,7 @@ namespace L4NDash.Database
                         {
                         
                         string toparse =  sqlRead.GetString(3);
-                        string toparse2 = sqlRead.GetString(5);
+                        string toparse2 = sqlRead.GetString(4);
                         
                         int plocaton = toparse.IndexOf(' ');
                         

@@ -1,4 +1,3 @@
-using L4NDash.Data;
 
 namespace L4NDash
 {

@@ -27,8 +27,8 @@ namespace L4NDash.PageNewEvents
 
 			L4NDashUtil.CheckLicense();
 			
-			Help.HelpFile1 = "HelpNewEvents.Txt";
-			Help.HelpFile2 = "HelpFilter.Txt";
+			Help.HelpFile1 = "HelpNewEvents.txt";
+			Help.HelpFile2 = "HelpFilter.txt";
 
 			L4NDash.State.SessionData sesData = L4NDash.State.SessionData.GetSession();
 

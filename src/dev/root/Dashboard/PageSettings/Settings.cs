@@ -26,14 +26,14 @@ namespace L4NDash.PageSettings
 		{
 			log.Debug("WebPage Settings: Page_Load");
 
-			Help.HelpFile1 = "HelpSettings.Txt";
+			Help.HelpFile1 = "HelpSettings.txt";
 	
 			if (Page.IsPostBack)
             {
 				return;
 			}
 
-			DirectoryInfo dirInfo = new DirectoryInfo(FNUtil.GetAppDirectory() + "/Stylesheet");
+			DirectoryInfo dirInfo = new DirectoryInfo(FNUtil.GetAppDirectory() + "/StyleSheet");
 			FileInfo[] files;
 			files = dirInfo.GetFiles();
 			foreach (FileInfo file in files)
