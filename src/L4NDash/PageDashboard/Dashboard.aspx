@@ -1,0 +1,21 @@
+<%@ Page Language="C#" Inherits="L4NDash.PageDashboard.Dashboard" %>
+<%@ Register TagPrefix="L4N" TagName="SummaryTable" Src="UcSummaryTable.ascx" %>
+<html>
+<head>
+	<title>L4NDash - Dashboard</title>
+	<%= L4NDash.L4NDashUtil.StyleSheetRef() %>
+</head>
+<body>
+<form runat="server">
+<div class="Container">
+	<L4N:Heading id="Heading" runat="server" />
+	<L4N:ErrorMessage id="ErrorMessage" runat="server" />
+	<L4N:SummaryTable id="Summary" runat="server" />
+	<L4N:LogRows id="LogRows" runat="server" />
+	<L4N:LogRowDetailView id="LogRowDetailView" runat="server" />
+	<L4N:Filter id="Filter" runat="server" />
+	<L4N:Help id="Help" runat="server" />
+</div>
+</form>
+</body>
+</html>
