@@ -93,7 +93,8 @@ namespace L4NDash.Tests
 
 			Browser b = new Browser();
 			b.Get(Dashboard);
-			Assert.Contains("<option value=\"" + logger + ".Alpha\">", b.Html);
+			b.Post("Filter$DdLoggerName", logger + ".Alpha", "__EVENTTARGET", "Filter$DdLoggerName");
+			Assert.Contains("value=\"" + logger + ".Alpha\" name=\"Filter$TbLogger\"", b.Html);
 			b.Post("Filter$TbLogger", logger, "Filter$DdLoggerType", "S", "Filter$BtSet", "Set filter");
 			Assert.Equal("Today|3||1||1|1", b.SummaryRow(1));
 			b.Post("Filter$TbLogger", id + ".Beta", "Filter$DdLoggerType", "E", "Filter$BtSet", "Set filter");
