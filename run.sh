@@ -85,11 +85,12 @@ start)
 	;;
 test)
 	install; database; build
-	# two more copies for the tests: one in demonstration mode, one whose data sources can't be reached
+	# more copies for the tests: in demonstration mode, with data sources that can't be reached, with a broken <l4ndash>
 	mkdir -p $run
 	copy demo 's/"DemoModus" value="0"/"DemoModus" value="1"/'
 	copy nodb 's/Data Source=localhost;/Data Source=localhost,1;/'
-	serve "/:$site,/demo:$run/demo,/nodb:$run/nodb"
+	copy badconfig 's#<summarytableperiod name="Today">#<bogus />&#'
+	serve "/:$site,/demo:$run/demo,/nodb:$run/nodb,/badconfig:$run/badconfig"
 	trap stop EXIT
 	dotnet test tests/L4NDash.Tests.csproj -nologo
 	;;

@@ -65,11 +65,14 @@ namespace L4NDash.Tests
 		}
 
 		[Fact]
-		public void UnreachableDataSourceEndsInTheErrorPage()
+		public void UnreachableDataSourceOrBrokenConfigEndsInTheErrorPage()
 		{
 			string page = new Browser().Get("/nodb" + Dashboard);
 			Assert.Contains("L4NDashboard - Unexpected Error!", page);
 			Assert.Contains("Error Connection to Datasource using Connection string:Data Source=localhost,1;", page);
+			page = new Browser().Get("/badconfig" + Dashboard);
+			Assert.Contains("Error reading &lt;l4ndash&gt; config section in web.config", page);
+			Assert.Contains("Unknown section/element in config: bogus", page);
 		}
 	}
 }
