@@ -6,7 +6,7 @@
 </head>
 <body>
 <div class="Container">
-	<div class="HeadingBar">HeadingBar</div>
+	<L4N:Heading id="Heading" runat="server" />
 	<div class="PanelContainer">
 		<div class="PanelHeading">PanelHeading</div>
 		<span class="PanelItemLabel">PanelItemLabel</span><br>
