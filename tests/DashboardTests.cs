@@ -112,10 +112,10 @@ namespace L4NDash.Tests
 		{
 			string logger = Browser.NewLogger();
 			Browser.Log("Log", logger, "ERROR", HoursAgo(1), "a");
+			Browser.Log("Log", Browser.NewLogger(), "INFO", HoursAgo(1), "another logger's");
 
 			Browser b = new Browser();
 			b.Get(Dashboard);
-			string all = b.SummaryRow(1);
 			b.FilterLogger(logger);
 			Assert.Equal("Today|1||1|||", b.SummaryRow(1));
 
@@ -125,8 +125,10 @@ namespace L4NDash.Tests
 			Assert.Equal("Today|1||1|||", b.SummaryRow(1));
 
 			b.Post("Filter$BtClear", "Clear filter");
-			Assert.Equal(all, b.SummaryRow(1));
-			Assert.NotEqual("Today|1||1|||", all);
+			Browser unfiltered = new Browser();
+			unfiltered.Get(Dashboard);
+			Assert.Equal(unfiltered.SummaryRow(1), b.SummaryRow(1));
+			Assert.NotEqual("Today|1||1|||", b.SummaryRow(1));
 		}
 	}
 }
