@@ -2,7 +2,6 @@
 // the forms DbStatements writes on PostgreSQL, statement by statement, with SQL Server's meaning:
 // batches without semicolons, #temp tables, Declare @v / Select @v = .., Select Top N and sp_spaceused.
 using System.Collections.Generic;
-using System.Text;
 using System.Text.RegularExpressions;
 using Npgsql;
 using NpgsqlTypes;
@@ -100,7 +99,7 @@ namespace System.Data.SqlClient
 				else if (char.IsLetter(c) || c == '@' || c == '#')
 				{
 					string w = Word.Match(Batch, i).Value.ToLower();
-					if (depth == 0 && i > start && (i == 0 || !char.IsLetterOrDigit(Batch[i - 1]))
+					if (depth == 0 && i > start && !char.IsLetterOrDigit(Batch[i - 1])
 						&& Regex.IsMatch(w, "^(declare|create|insert|delete|update|execute|exec|select)$")
 						&& !(w == "select" && prev2 == "insert"))
 					{
