@@ -26,7 +26,7 @@ namespace L4NDash.Tests
 		[Fact]
 		public void ShowsCountsSpaceAndOldestRow()
 		{
-			string logger = OldRows();
+			OldRows();
 			Browser b = new Browser();
 			b.Get("/CleanUp.aspx");
 			List<string[]> rows = b.Rows("RowTable");
