@@ -1,6 +1,7 @@
 <%@ Page Language="C#" Inherits="L4NDash.CleanUp" %>
 <html>
 <head>
+	<meta charset="utf-8" />
 	<title>L4NDash - Clean up</title>
 	<%= L4NDash.L4NDashUtil.StyleSheetRef() %>
 </head>

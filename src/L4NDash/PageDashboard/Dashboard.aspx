@@ -2,6 +2,7 @@
 <%@ Register TagPrefix="L4N" TagName="SummaryTable" Src="UcSummaryTable.ascx" %>
 <html>
 <head>
+	<meta charset="utf-8" />
 	<title>L4NDash - Dashboard</title>
 	<%= L4NDash.L4NDashUtil.StyleSheetRef() %>
 </head>

@@ -2,6 +2,7 @@
 <%@ Register TagPrefix="L4N" TagName="RowCount" Src="UcRowCount.ascx" %>
 <html>
 <head>
+	<meta charset="utf-8" />
 	<title>L4NDash - New events</title>
 	<%= L4NDash.L4NDashUtil.StyleSheetRef() %>
 </head>

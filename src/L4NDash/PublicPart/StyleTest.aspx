@@ -1,6 +1,7 @@
 <%@ Page Language="C#" Inherits="L4NDash.StyleTest" %>
 <html>
 <head>
+	<meta charset="utf-8" />
 	<title>L4NDash - Style test</title>
 	<%= L4NDash.L4NDashUtil.StyleSheetRef() %>
 </head>

@@ -70,7 +70,7 @@ namespace L4NDash
       log.Error(Message, ex);
 
       ctx.Response.Clear();
-      ctx.Response.Write("<html><head>"+StyleSheetRef()+"</head><body>");
+      ctx.Response.Write("<html><head><meta charset=\"utf-8\" />"+StyleSheetRef()+"</head><body>");
       ctx.Response.Write("\r\n<div class=\"Container\">");
       ctx.Response.Write("\r\n<div class=\"HeadingBar\">L4NDashboard - Unexpected Error!</div>");
       ctx.Response.Write("\r\n<div class=\"PanelContainer\">");
