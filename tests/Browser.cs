@@ -15,6 +15,7 @@ namespace L4NDash.Tests
 	{
 		public const string Site = "http://127.0.0.1:8080";
 		public const string Database = "Host=localhost;Database=l4ndash;Username=l4ndash;Password=l4ndash";
+		public const string TestDatabase = "Host=localhost;Database=l4ndash_test;Username=l4ndash;Password=l4ndash";
 
 		public readonly CookieContainer Cookies = new CookieContainer();
 		private HttpClient mClient;
@@ -125,16 +126,21 @@ namespace L4NDash.Tests
 			return m.Success ? HttpUtility.HtmlDecode(m.Groups[1].Value) : null;
 		}
 
-		// Writes a log row into Table; returns its Id
+		// Writes a log row into Table (TestLog is in the Test data source's database); returns its Id
 		public static int Log(string Table, string Logger, string Level, DateTime Date, string Message, string Exception = null)
 		{
-			return (int)Sql("INSERT INTO " + Table + " (Date, Thread, Level, Logger, Message, Exception) VALUES (@d, 'T1', @l, @g, @m, @e) RETURNING Id",
+			return (int)SqlIn(Table == "TestLog" ? TestDatabase : Database, "INSERT INTO " + Table + " (Date, Thread, Level, Logger, Message, Exception) VALUES (@d, 'T1', @l, @g, @m, @e) RETURNING Id",
 				"d", Date, "l", Level, "g", Logger, "m", Message, "e", (object)Exception ?? DBNull.Value);
 		}
 
 		public static object Sql(string Statement, params object[] Parameters)
 		{
-			using (NpgsqlConnection c = new NpgsqlConnection(Database))
+			return SqlIn(Database, Statement, Parameters);
+		}
+
+		public static object SqlIn(string ConnectionString, string Statement, params object[] Parameters)
+		{
+			using (NpgsqlConnection c = new NpgsqlConnection(ConnectionString))
 			{
 				c.Open();
 				NpgsqlCommand cmd = new NpgsqlCommand(Statement, c);

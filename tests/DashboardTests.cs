@@ -111,24 +111,26 @@ namespace L4NDash.Tests
 		public void FilterWithoutLevelIsRefusedAndClearShowsAllRows()
 		{
 			string logger = Browser.NewLogger();
-			Browser.Log("Log", logger, "ERROR", HoursAgo(1), "a");
+			// FATAL and DEBUG: no summary cached unfiltered before this test holds just these two
+			Browser.Log("Log", logger, "FATAL", HoursAgo(1), "a");
+			Browser.Log("Log", logger, "DEBUG", HoursAgo(1), "b");
 			Browser.Log("Log", Browser.NewLogger(), "INFO", HoursAgo(1), "another logger's");
 
 			Browser b = new Browser();
 			b.Get(Dashboard);
 			b.FilterLogger(logger);
-			Assert.Equal("Today|1||1|||", b.SummaryRow(1));
+			Assert.Equal("Today|2|1||||1", b.SummaryRow(1));
 
 			b.Post("Filter$TbLogger", "", "Filter$CbFatal", null, "Filter$CbError", null, "Filter$CbWarn", null,
 				"Filter$CbInfo", null, "Filter$CbDebug", null, "Filter$BtSet", "Set filter");
 			Assert.Equal("Filter defined without incuding any levels.", b.Text("ErrorMessage_laErrorText"));
-			Assert.Equal("Today|1||1|||", b.SummaryRow(1));
+			Assert.Equal("Today|2|1||||1", b.SummaryRow(1));
 
 			b.Post("Filter$BtClear", "Clear filter");
 			Browser unfiltered = new Browser();
 			unfiltered.Get(Dashboard);
 			Assert.Equal(unfiltered.SummaryRow(1), b.SummaryRow(1));
-			Assert.NotEqual("Today|1||1|||", b.SummaryRow(1));
+			Assert.NotEqual("Today|2|1||||1", b.SummaryRow(1));
 		}
 	}
 }

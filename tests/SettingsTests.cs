@@ -19,6 +19,10 @@ namespace L4NDash.Tests
 			b.Get("/PageSettings/Settings.aspx");
 			Assert.Contains("<option value=\"GreyArial.css\">GreyArial.css</option>", b.Html);
 			b.Post("LBDataSource", "Test", "LBStyleSheet", "GreyArial.css", "cbCreateCookie", "on", "btSave", "Save");
+			b.Get("/PageSettings/Settings.aspx");
+			Assert.Contains("<option selected=\"selected\" value=\"Test\">Test = ", b.Html);
+			Assert.Contains("<option selected=\"selected\" value=\"GreyArial.css\">", b.Html);
+			b.Post("btSave", "Save");
 			b.Get(Dashboard);
 			Assert.Contains("StyleSheet/GreyArial.css", b.Html);
 			b.FilterLogger(logger);
