@@ -48,6 +48,8 @@ namespace L4NDash.Tests
 		[Fact]
 		public void HelpShowsTheTextsAndTurnsThePagesHelpOnAndOff()
 		{
+			// Clean up shows a log table with rows only (on an empty one it ends in a server error)
+			Browser.Log("Log", Browser.NewLogger(), "INFO", DateTime.Now, "for Clean up");
 			Browser b = new Browser();
 			b.Get("/PageHelp/Help.aspx");
 			Assert.Contains("Clean up shows the number of rows", b.Text("laText4"));
