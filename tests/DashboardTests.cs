@@ -51,6 +51,11 @@ namespace L4NDash.Tests
 			b.FilterLogger(logger);
 			b.Get(Dashboard + "?Time=1&Level=ERROR");
 			Assert.Equal(new[] {"newest error", "older error"}, b.Messages());
+			// A filter that lists no rows, then one that does: the rows are shown again
+			b.FilterLogger(logger + ".none");
+			Assert.Empty(b.Messages());
+			b.FilterLogger(logger);
+			Assert.Equal(new[] {"newest error", "older error"}, b.Messages());
 			b.Get(Dashboard + "?Time=1");
 			Assert.Equal(new[] {"newest error", "info today", "older error"}, b.Messages());
 			b.Get(Dashboard + "?Level=ERROR");

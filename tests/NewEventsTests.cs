@@ -18,6 +18,9 @@ namespace L4NDash.Tests
 			b.Get(NewEvents);
 			Assert.Contains("value=\"300\" size=\"6\" name=\"RowCount$TBRetrieveCount\"", b.Html);
 			Assert.Contains("value=\"25\" size=\"6\" name=\"RowCount$TBPageSize\"", b.Html);
+			// A filter that lists no rows, then one that does: the rows are shown again
+			b.FilterLogger(logger + ".none");
+			Assert.Empty(b.Messages());
 			b.FilterLogger(logger);
 			Assert.Equal(8, b.Messages().Count);
 			b.Post("RowCount$TBRetrieveCount", "6", "RowCount$TBPageSize", "5", "RowCount$BTUse", "Use");

@@ -129,6 +129,10 @@ namespace L4NDash.PageDashboard
 				{
 					LogRows.Visible = false;
 				}
+				else
+				{
+					LogRows.Visible = true;
+				}
 			} 
 			else 
 			{

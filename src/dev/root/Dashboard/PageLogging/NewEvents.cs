@@ -73,6 +73,10 @@ namespace L4NDash.PageNewEvents
 			{
 				LogRows.Visible = false;
 			}
+			else
+			{
+				LogRows.Visible = true;
+			}
 		}
 		public void ShowDetailedView(int LogRowIndex)
 		{
