@@ -20,7 +20,8 @@ namespace L4NDash.Tests
 			Assert.Contains("<option value=\"GreyArial.css\">GreyArial.css</option>", b.Html);
 			b.Post("LBDataSource", "Test", "LBStyleSheet", "GreyArial.css", "cbCreateCookie", "on", "btSave", "Save");
 			b.Get("/PageSettings/Settings.aspx");
-			Assert.Contains("<option selected=\"selected\" value=\"Test\">Test = ", b.Html);
+			Assert.Contains("<option selected=\"selected\" value=\"Test\">Test</option>", b.Html);
+			Assert.DoesNotContain("Password=", b.Html);
 			Assert.Contains("<option selected=\"selected\" value=\"GreyArial.css\">", b.Html);
 			b.Post("btSave", "Save");
 			b.Get(Dashboard);
@@ -75,7 +76,8 @@ namespace L4NDash.Tests
 		{
 			string page = new Browser().Get("/nodb" + Dashboard);
 			Assert.Contains("L4NDashboard - Unexpected Error!", page);
-			Assert.Contains("Error Connection to Datasource using Connection string:Data Source=localhost,1;", page);
+			Assert.Contains("Error Connection to Datasource. Error message: ", page);
+			Assert.DoesNotContain("Password=", page);
 			page = new Browser().Get("/badconfig" + Dashboard);
 			Assert.Contains("Error reading &lt;l4ndash&gt; config section in web.config", page);
 			Assert.Contains("Unknown section/element in config: bogus", page);

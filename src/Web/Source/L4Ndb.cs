@@ -473,7 +473,7 @@ namespace L4NDash.Database
                 }//End Try
             catch (Exception ee)
                 {
-                L4NDashUtil.ShowErrorPage("Error Connection to Datasource using Connection string:" + l4NDashDB + " Error message: " + ee.Message, ee);
+                L4NDashUtil.ShowErrorPage("Error Connection to Datasource. Error message: " + ee.Message, ee);
 	           	}
 
             return db;

@@ -54,7 +54,7 @@ namespace L4NDash.PageSettings
 			int i = 0;
 			foreach( DataSourceItem dtsItem in appData.L4NDashConf.DataSourceCol)
 			{
-				this.LBDataSource.Items.Add(new ListItem(dtsItem.Name + " = " + dtsItem.ConnectionString, dtsItem.Name));
+				this.LBDataSource.Items.Add(new ListItem(dtsItem.Name, dtsItem.Name));
 				if ( dtsItem.ConnectionString.CompareTo(sesData.ConnectionString) == 0 && index == -1)
 				{
 					index = i;
