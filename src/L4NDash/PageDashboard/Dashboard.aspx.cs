@@ -118,10 +118,13 @@ namespace L4NDash.PageDashboard
 				// If a specific time has ben selected, update queryTime
 				if (mQueryTime.Length > 0) 
 				{
-					queryTime = timeLow = int.Parse(mQueryTime) - 1;
+					int.TryParse(mQueryTime, out queryTime);
+					queryTime = timeLow = queryTime - 1;
 				}
 
-				LogItemCol = db.GetLogItems(mQueryLevel, sumCol[queryTime].StartDate, sumCol[timeLow].EndDate, sqlFilter);
+				// A time that names no period of the summary table lists no rows
+				if (queryTime >= 0 && queryTime < sumCol.Count)
+					LogItemCol = db.GetLogItems(mQueryLevel, sumCol[queryTime].StartDate, sumCol[timeLow].EndDate, sqlFilter);
 				sd.LogItemCollection = LogItemCol ;
 				LogRows.LogItemCol = LogItemCol ;
 				LogRows.ResetPageIndex() ;
