@@ -89,6 +89,9 @@ namespace L4NDash.Config
 							case "tablename":
 								d.L4NTableName = sn.Attributes["value"].Value;
 								break;
+							case "#comment":
+								// skip comments
+								break;
 							default:
 							{
 								string Msg = "Unknown section/element in config: " + sn.Name;
@@ -164,6 +167,9 @@ namespace L4NDash.Config
 									default:
 										throw new ApplicationException("Unknown start attribute (" + sn.Attributes["start"].Value + ") in summarytableperiod in config file, valid types are: now, perviousperiodend, perviousperiodstart. summarytableperiod: " + d.Name);
 								}
+								break;
+							case "#comment":
+								// skip comments
 								break;
 							default:
 							{
