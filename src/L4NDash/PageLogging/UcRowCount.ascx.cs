@@ -1,7 +1,6 @@
 namespace L4NDash.PageNewEvents
 {
 	using System;
-	using System.Runtime.CompilerServices;
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
@@ -11,8 +10,6 @@ namespace L4NDash.PageNewEvents
 
 	public class UcRowCount : System.Web.UI.UserControl
 	{
-		private ShowErrorMessageHandeler delegateEm = null;
-
 		protected System.Web.UI.WebControls.TextBox TBRetrieveCount;
 		protected System.Web.UI.WebControls.TextBox TBPageSize;
 		protected System.Web.UI.WebControls.Button BTUse;
@@ -20,13 +17,7 @@ namespace L4NDash.PageNewEvents
 		protected System.Web.UI.WebControls.Table Table1;
 		private int mPageSize;
 
-		public event ShowErrorMessageHandeler ShowErrorMessage
-		{
-			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { delegateEm += value; }		
-			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { delegateEm -= value; }
-		}
+		public event ShowErrorMessageHandeler ShowErrorMessage;
 		public int RetrieveCount
 		{
 			get {return mRetrieveCount; }
@@ -106,9 +97,9 @@ namespace L4NDash.PageNewEvents
 		}
 		private void SetErrorText(string ErrorText)
 		{
-			if (delegateEm != null)
+			if (ShowErrorMessage != null)
 			{
-				delegateEm(ErrorText);
+				ShowErrorMessage(ErrorText);
 			}
 			else
 			{
