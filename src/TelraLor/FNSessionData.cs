@@ -26,8 +26,6 @@ namespace TelraLor
             {
                 mUserId = c.User.Identity.Name;
                 mAuthenticationType = c.User.Identity.AuthenticationType;
-                bool isAnonymous = c.User.IsInRole("Anonymous");
-                bool isAdministrator = c.User.IsInRole("Administrators");
             }
             if (mUserId.Length == 0) mUserId = "Guest";
         }

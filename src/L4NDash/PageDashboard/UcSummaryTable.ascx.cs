@@ -13,7 +13,6 @@ namespace L4NDash.PageDashboard
 	{
 		protected System.Web.UI.WebControls.Table SummaryTable;
 		private SummaryItemCollection sCol;
-		L4NDash.State.SessionData SesData;
 
 		public SummaryItemCollection SumCollection
 		{
@@ -30,10 +29,7 @@ namespace L4NDash.PageDashboard
 		{
 			int totalCount;
 			int rowCount = 0;
-			bool background = false;
 
-			SesData = L4NDash.State.SessionData.GetSession();
-			
 			SummaryTable.Rows[0].Cells[2].Text = TableHeaderHref("Dashboard.aspx?Level=FATAL", "Fatal");
 			SummaryTable.Rows[0].Cells[2].ToolTip = "Show all fatal logg events";
 			SummaryTable.Rows[0].Cells[3].Text = TableHeaderHref("Dashboard.aspx?Level=ERROR", "Error");
@@ -71,8 +67,6 @@ namespace L4NDash.PageDashboard
 				totalCount = sItem.NoOfDebug + sItem.NoOfInfo + sItem.NoOfWarn + sItem.NoOfError + sItem.NoOfFatal;
 
 				SummaryTable.Rows[rowCount].Cells[1].Text = TableItemHref(statusText, sItem.Period.ToString(), totalCount.ToString(), true);
-
-				background = !background;
 			}
 
 			while( (rowCount = rowCount + 1) < SummaryTable.Rows.Count )
