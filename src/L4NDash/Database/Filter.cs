@@ -138,7 +138,7 @@ namespace L4NDash.Database
 			if (mExceptionFilter.Length > 0)
 				Filter += AddSqlFilterElement(Filter, "Exception", mExceptionType, mExceptionFilter);
 
-			return Filter.ToString();
+			return Filter;
 		}
 
 		public string GetSqlFilter()

@@ -458,8 +458,8 @@ namespace L4NDash.Database
         private SqlConnection DbConnect()
             {
             SqlConnection db = null;
-            SessionData mSession = SessionData.GetSession();
-            string l4NDashDB = mSession.ConnectionString;
+            SessionData sesData = SessionData.GetSession();
+            string l4NDashDB = sesData.ConnectionString;
             
             try
                 {

@@ -92,7 +92,7 @@ namespace L4NDash.PageDashboard
 			if (sumCol == null) 
 			{
 				sumCol = db.GetSummary(sqlFilter) ;
-				DateTime sumExpires = DateTime.Now.AddSeconds(Convert.ToDouble(L4NDashUtil.GetSummaryTableCacheTime()));
+				DateTime sumExpires = DateTime.Now.AddSeconds(L4NDashUtil.GetSummaryTableCacheTime());
 				Cache.Add(SumKey, sumCol, null, sumExpires, TimeSpan.Zero, CacheItemPriority.Default, null);	
 			}
 

@@ -59,8 +59,7 @@ namespace L4NDash.PageNewEvents
 					SqlFilter = sesData.Filter.GetSqlFilter();
 				}
 				L4Ndb l4n = new L4Ndb();
-				LogItemCollection logItemCol = null;
-				logItemCol = l4n.GetLatestLogItems(RowCount.RetrieveCount, SqlFilter);
+				LogItemCollection logItemCol = l4n.GetLatestLogItems(RowCount.RetrieveCount, SqlFilter);
 				LogRows.LogItemCol = logItemCol;
 				sesData.LogItemCollection = logItemCol;
 				sesData.PutSession();
