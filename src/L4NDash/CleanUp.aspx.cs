@@ -88,7 +88,7 @@ namespace L4NDash
 			// Build string array with sellected log levels
 			string[] logLevels = new string[CblLevel.Items.Count];
 			int logLevelCount = 0;
-			for (int i=0; i<5; i++)
+			for (int i=0; i<CblLevel.Items.Count; i++)
 			{
 				if (CblLevel.Items[i].Selected) 
 				{

@@ -156,7 +156,7 @@ namespace L4NDash.Database
 
 
 			string[] IncLvl = {"FATAL", "ERROR", "WARN", "INFO", "DEBUG"};
-			int NoOfLvl = 5;
+			int NoOfLvl = IncLvl.Length;
 			if (!mIncludeLevelFatal) 
 			{
 				IncLvl[0] = "";
@@ -192,7 +192,7 @@ namespace L4NDash.Database
 			if (NoOfLvl == 1)
 			{
 				int LvlNo = -1;
-				for (int No=0; No < 5; No++)
+				for (int No=0; No < IncLvl.Length; No++)
 				{
 					if (IncLvl[No].Length > 1)
 					{
@@ -206,7 +206,7 @@ namespace L4NDash.Database
 			{
 				Filter.Append(" Level In (");
 				bool First = true;
-				for (int No=0; No < 5; No++)
+				for (int No=0; No < IncLvl.Length; No++)
 				{
 					if (IncLvl[No].Length > 1)
 					{
